@@ -1,0 +1,39 @@
+using Resto.Front.Api;
+using Serilog.Core;
+using Serilog.Events;
+using System;
+
+namespace Plugin.LogEventSinks
+{
+	public class IikoSink : ILogEventSink
+	{
+		private readonly IFormatProvider _formatProvider;
+
+		public IikoSink(IFormatProvider formatProvider)
+		{
+			_formatProvider = formatProvider;
+		}
+
+		public void Emit(LogEvent logEvent)
+		{
+			var str = logEvent.RenderMessage(_formatProvider);
+
+			if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+			{
+				PluginContext.Log.Error(str, logEvent.Exception);
+				return;
+			}
+			if (logEvent.Level == LogEventLevel.Error)
+			{
+				PluginContext.Log.Error(str);
+				return;
+			}
+			if (logEvent.Level == LogEventLevel.Information)
+			{
+				PluginContext.Log.Info(str);
+				return;
+			}
+			PluginContext.Log.Warn(str);
+		}
+	}
+}
