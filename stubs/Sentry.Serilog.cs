@@ -1,0 +1,59 @@
+// Replacement for Sentry.Serilog: a Serilog sink that hands events to the Sentry SDK.
+using Sentry;
+using Sentry.Serilog;
+using Serilog.Configuration;
+using Serilog.Core;
+using Serilog.Events;
+using System;
+
+namespace Sentry.Serilog
+{
+	public class SentrySerilogOptions : SentryOptions
+	{
+		public LogEventLevel MinimumBreadcrumbLevel { get; set; }
+		public LogEventLevel MinimumEventLevel { get; set; }
+	}
+}
+
+namespace Serilog
+{
+	public static class SentrySinkExtensions
+	{
+		public static LoggerConfiguration Sentry(this LoggerSinkConfiguration configuration, Action<SentrySerilogOptions> configure)
+		{
+			var options = new SentrySerilogOptions();
+			configure(options);
+			return configuration.Sink(new SentrySink(options));
+		}
+	}
+
+	public class SentrySink : ILogEventSink, IDisposable
+	{
+		private readonly SentrySerilogOptions _options;
+		private readonly IDisposable _sdk;
+
+		public SentrySink(SentrySerilogOptions options)
+		{
+			_options = options;
+			_sdk = SentrySdk.Init(options);
+		}
+
+		public void Emit(LogEvent logEvent)
+		{
+			var message = logEvent.RenderMessage();
+			if (logEvent.Level >= _options.MinimumEventLevel)
+			{
+				SentrySdk.CaptureEvent(new SentryEvent(logEvent.Exception) { Message = message });
+			}
+			else if (logEvent.Level >= _options.MinimumBreadcrumbLevel)
+			{
+				SentrySdk.AddBreadcrumb(message);
+			}
+		}
+
+		public void Dispose()
+		{
+			_sdk.Dispose();
+		}
+	}
+}
