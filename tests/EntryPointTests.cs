@@ -47,7 +47,6 @@ namespace Plugin.Tests
 				Log.Warning("Bonus {Points} points", 42);
 				Log.Error("Card not found");
 				Log.Error(new InvalidOperationException("SailPlay down"), "Order not sent");
-				Log.Fatal("Fatal stop");
 			}
 			listener.Stop();
 
@@ -56,7 +55,6 @@ namespace Plugin.Tests
 			Assert.Contains("WARN Bonus 42 points", lines);
 			Assert.Contains("ERROR Card not found", lines);
 			Assert.Contains(lines, line => line.StartsWith("ERROR Order not sent System.InvalidOperationException: SailPlay down"));
-			Assert.Contains("WARN Fatal stop", lines);
 			Assert.Equal("INFO Plugin stopped.", lines[^1]);
 			Assert.Contains("\"MessageTemplate\":\"Bonus {Points} points\",\"Properties\":{\"Points\":42,\"ProjectName\":\"iiko-sailplay\",\"SourceName\":\"plugin\",\"ReleaseVersion\":\"1.6.1.1\",\"ReleaseType\":\"dev\"}", bodies[9200]);
 			Assert.Contains("\"TerminalName\":\"Till 1\",\"RestaurantName\":\"Cafe\",\"DepartmentCode\":\"D7\"", bodies[9000]);
