@@ -16,24 +16,24 @@ namespace Plugin.LogEventSinks
 
 		public void Emit(LogEvent logEvent)
 		{
-			var str = logEvent.RenderMessage(_formatProvider);
+			var message = logEvent.RenderMessage(_formatProvider);
 
 			if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
 			{
-				PluginContext.Log.Error(str, logEvent.Exception);
+				PluginContext.Log.Error(message, logEvent.Exception);
 				return;
 			}
 			if (logEvent.Level == LogEventLevel.Error)
 			{
-				PluginContext.Log.Error(str);
+				PluginContext.Log.Error(message);
 				return;
 			}
 			if (logEvent.Level == LogEventLevel.Information)
 			{
-				PluginContext.Log.Info(str);
+				PluginContext.Log.Info(message);
 				return;
 			}
-			PluginContext.Log.Warn(str);
+			PluginContext.Log.Warn(message);
 		}
 	}
 }
